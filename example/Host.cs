@@ -37,11 +37,11 @@ public class Host
     // One frame with the given input: the button's down, held and up states and the fingers on the screen.
     public void Frame(bool down = false, bool held = false, bool up = false, params Touch[] fingers)
     {
-        string scene = Application.loadedLevelName;
+        var scene = SceneManager.GetRootGameObjects().FirstOrDefault();
         Input.Set(down, held, up, pointer, fingers);
         SceneManager.Frame();
         // A scene loaded at the end of this frame starts its scripts in the next one, before any input.
-        if (scene != Application.loadedLevelName) Frame();
+        if (scene != SceneManager.GetRootGameObjects().FirstOrDefault()) Frame();
     }
 
     public void Wait(float seconds)
