@@ -6,10 +6,6 @@ using Xunit;
 // The Wild and Birds scenes: cards found and lost, narration, timed props and the scene's buttons.
 public class AnimalSceneTests : HostTest
 {
-    protected static Controller Controller => Obj("Controller").GetComponent<Controller>();
-    protected static AudioSource Narration => Obj("Narration").GetComponent<AudioSource>();
-    protected static GameObject Model(string card) => Controller.models.First(m => m.name == card);
-
     [Fact]
     public void FoundShowsTheCardAndLostHidesIt()
     {

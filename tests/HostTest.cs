@@ -27,4 +27,9 @@ public abstract class HostTest
     protected string Log() { var s = log.ToString(); log.GetStringBuilder().Clear(); return s; }
     protected static GameObject Obj(string name) => Host.Find(name);
     protected static bool On(string name) => Host.Find(name).activeInHierarchy;
+
+    // The Wild and Birds scenes' controller, narration and models.
+    protected static Controller Controller => Obj("Controller").GetComponent<Controller>();
+    protected static AudioSource Narration => Obj("Narration").GetComponent<AudioSource>();
+    protected static GameObject Model(string card) => Controller.models.First(m => m.name == card);
 }

@@ -17,10 +17,11 @@ namespace UnityEngine.AI
             if (!isActiveAndEnabled) Debug.LogError($"\"{call}\" can only be called on an active agent that has been placed on a NavMesh.");
             return isActiveAndEnabled;
         }
+        // As in the Unity versions this project was written for, a new destination also resumes a stopped agent.
         public bool SetDestination(Vector3 target)
         {
             if (!Active("SetDestination")) return false;
-            (destination, hasPath, pathStatus) = (target, true, NavMeshPathStatus.PathComplete);
+            (destination, hasPath, stopped, pathStatus) = (target, true, false, NavMeshPathStatus.PathComplete);
             return true;
         }
         public void Stop() { if (Active("Stop")) stopped = true; }
