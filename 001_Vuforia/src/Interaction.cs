@@ -5,7 +5,7 @@ using Vuforia;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-public class Interaction : MonoBehaviour
+public class Interaction : MonoBehaviour, ITrackableEventHandler
 {
 
     public GameObject animalWorld;
@@ -42,7 +42,19 @@ public class Interaction : MonoBehaviour
 	void Start()
 	{
         animationplayed = false;
+        transform.parent.GetComponent<TrackableBehaviour>().RegisterTrackableEventHandler(this);
 	}
+
+    // DETECTED, TRACKED and EXTENDED_TRACKED count as found; every other status is lost.
+    public void OnTrackableStateChanged(TrackableBehaviour.Status previousStatus, TrackableBehaviour.Status newStatus)
+    {
+        if (newStatus == TrackableBehaviour.Status.DETECTED ||
+            newStatus == TrackableBehaviour.Status.TRACKED ||
+            newStatus == TrackableBehaviour.Status.EXTENDED_TRACKED)
+            OnMarkerFound();
+        else
+            OnMarkerLost();
+    }
 
     private void OnEnable()
     {
@@ -152,7 +164,7 @@ public class Interaction : MonoBehaviour
         quadRefernce.SetActive(false);
         yield return new WaitForSeconds(1.5f);
         quadRefernce.SetActive(false);
-
+        StartCoroutine(InitailStart());
     }
 
     /// <summary>
