@@ -1,11 +1,11 @@
 // Stand-in for Unity's navigation (UnityEngine.AI): the agent walks straight to its destination, no mesh.
 namespace UnityEngine.AI
 {
-    public enum NavMeshPathStatus { PathComplete, PathPartial, PathInvalid }
+    public enum NavMeshPathStatus { PathComplete, PathInvalid }
 
     public class NavMeshAgent : Behaviour
     {
-        public float speed = 3.5f;
+        readonly float speed = 3.5f;
         bool hasPath, stopped;
         Vector3 destination;
         public NavMeshPathStatus pathStatus { get; private set; } = NavMeshPathStatus.PathInvalid;

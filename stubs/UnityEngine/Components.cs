@@ -96,8 +96,8 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         AnimationClip[] clips = new AnimationClip[0];
+        AnimationClip clip;
         string playing;
-        public AnimationClip clip { get; set; }
         public void AddClip(AnimationClip newClip, string newName)
         {
             newClip.name = newName;
