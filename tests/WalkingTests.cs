@@ -69,13 +69,15 @@ public class WalkingTests : HostTest
         Run("found Owl", "wait 12.5");
         var points = Controller.routePoints.Select(p => p.position).ToList();
         var reached = new List<int>();
+        int last = -1;
         void Watch(float seconds)
         {
             for (int i = 0; i < seconds * 30; i++)
             {
                 host.Frame();
                 int near = points.FindIndex(p => Vector3.Distance(p, Model("Owl").transform.position) < 0.8f);
-                if (near >= 0 && (reached.Count == 0 || reached.Last() != near)) reached.Add(near);
+                if (near >= 0 && near != last) reached.Add(near);
+                last = near;
             }
         }
         Watch(12);
@@ -86,6 +88,7 @@ public class WalkingTests : HostTest
         Watch(12);
         Assert.True(reached.Count >= before + 3);
         Assert.True(Plays("Owl", "Run"));
+        Assert.All(reached.Skip(1).Zip(reached), pair => Assert.NotEqual(pair.First, pair.Second));
     }
 
     [Fact]
