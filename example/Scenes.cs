@@ -18,8 +18,6 @@ public static class Scenes
         return g;
     }
 
-    static T Add<T>(GameObject g) where T : Component, new() => g.AddComponent<T>();
-
     static Animator Animator(GameObject g, params (string name, float length)[] clips)
     {
         var animator = g.AddComponent<Animator>();
@@ -39,19 +37,19 @@ public static class Scenes
     {
         var cam = Obj("ARCamera", tag: "MainCamera", at: new Vector3(0, 10, 0));
         cam.transform.eulerAngles = new Vector3(90, 0, 0);
-        Add<Camera>(cam);
-        Add<DigitalEyewearBehaviour>(cam);
-        Add<DeviceTrackerBehaviour>(cam);
-        Add<BackgroundPlaneBehaviour>(Obj("BackgroundPlane", cam.transform));
-        Add<HideExcessAreaBehaviour>(Obj("HideExcessArea", cam.transform));
+        cam.AddComponent<Camera>();
+        cam.AddComponent<DigitalEyewearBehaviour>();
+        cam.AddComponent<DeviceTrackerBehaviour>();
+        Obj("BackgroundPlane", cam.transform).AddComponent<BackgroundPlaneBehaviour>();
+        Obj("HideExcessArea", cam.transform).AddComponent<HideExcessAreaBehaviour>();
     }
 
     static UIHandler UI(GameObject audio)
     {
         var events = Obj("EventSystem");
-        Add<EventSystem>(events);
-        Add<EveryplayTest>(events);
-        var ui = Add<UIHandler>(Obj("UIHandler"));
+        events.AddComponent<EventSystem>();
+        events.AddComponent<EveryplayTest>();
+        var ui = Obj("UIHandler").AddComponent<UIHandler>();
         ui.audio = audio;
         return ui;
     }
@@ -59,7 +57,7 @@ public static class Scenes
     static GameObject Music()
     {
         var music = Obj("Music");
-        Add<AudioSource>(music);
+        music.AddComponent<AudioSource>();
         return music;
     }
 
@@ -78,34 +76,34 @@ public static class Scenes
         ARCamera();
         var prefabs = Obj("Prefabs", active: false);
         var narration = Obj("Narration");
-        Add<AudioSource>(narration);
-        var controller = Add<Controller>(Obj("Controller"));
+        narration.AddComponent<AudioSource>();
+        var controller = Obj("Controller").AddComponent<Controller>();
         controller.audioSource = narration;
         controller.GroundPlatform = Solid("Ground", new Vector3(0, -0.05f, 0), new Vector3(20, 0.1f, 20), "Ground");
         foreach (string prop in "FoxE RabbitE SnakeE DoveGameObject PeaHen Banana Banana1 Strawberry KiwiFruits Apple flower1 flower2 flower3 Rat CheetahChlid DogOFFox HumanMale monkeybanana monkey1banana monkeybananachild grapes strawberryDove Owl_Cat Owl_Rat weddingImage".Split(' '))
         {
             var g = Obj(prop, active: false);
-            if (prop == "DoveGameObject" || prop.StartsWith("flower")) Add<Animation>(g).AddClip(new AnimationClip(), prop);
+            if (prop == "DoveGameObject" || prop.StartsWith("flower")) g.AddComponent<Animation>().AddClip(new AnimationClip(), prop);
             typeof(Controller).GetField(prop).SetValue(controller, g);
         }
         foreach (var at in new[] { new Vector3(4, 0, 4), new Vector3(-4, 0, 4), new Vector3(-4, 0, -4), new Vector3(4, 0, -4) })
             controller.routePoints.Add(Obj("RoutePoint", at: at).transform);
         controller.lastModel = Obj("StartModel");
         Obj("Body", controller.lastModel.transform);
-        Add<Zoom_rotate>(controller.lastModel);
+        controller.lastModel.AddComponent<Zoom_rotate>();
 
         foreach (string card in cards)
         {
             var target = Obj(card, tag: cardTag);
-            Add<ImageTargetBehaviour>(target).TrackableName = card;
-            Add<DefaultTrackableEventHandler>(target);
+            target.AddComponent<ImageTargetBehaviour>().TrackableName = card;
+            target.AddComponent<DefaultTrackableEventHandler>();
 
             // The idle animation acts out the narration, so it lasts as long as the card's clip.
             var narrationClip = (AudioClip)Resources.Load("Hebrew/" + card);
             var model = Obj(card, active: false, tag: "Player", at: new Vector3(0, 0, 0.1f));
-            Add<BoxCollider>(model);
-            Add<NavMeshAgent>(model);
-            Add<Zoom_rotate>(model);
+            model.AddComponent<BoxCollider>();
+            model.AddComponent<NavMeshAgent>();
+            model.AddComponent<Zoom_rotate>();
             var body = Obj("Body", model.transform);
             var clips = new[] { ("Idel", narrationClip.length), ("Run", 0.5f), ("Pickup", 1f), ("Landing", 1f) };
             Animator(body, clips.Take(cardTag == "bird" ? 4 : 2).ToArray());
@@ -123,15 +121,15 @@ public static class Scenes
         ui.marker_IMG = Obj("MarkerHint");
         ui.speak_ON_BTN = Obj("SpeakOn", active: false);
         ui.speak_OFF_BTN = Obj("SpeakOff", active: false);
-        Add<Image>(ui.speak_ON_BTN).sprite = new Sprite { name = "speaker" };
-        Add<Image>(ui.speak_OFF_BTN).sprite = new Sprite { name = "speaker muted" };
+        ui.speak_ON_BTN.AddComponent<Image>().sprite = new Sprite { name = "speaker" };
+        ui.speak_OFF_BTN.AddComponent<Image>().sprite = new Sprite { name = "speaker muted" };
         ui.videoRecordingStart = Obj("RecordStart", active: false);
         ui.videoRecordingStop = Obj("RecordStop", active: false);
         ui.videoRecordingIndicator = Obj("RecordIndicator", active: false);
         Obj("Hebrew");
         Obj("English");
 
-        var particles = Add<Particle_Manager>(Obj("Particle"));
+        var particles = Obj("Particle").AddComponent<Particle_Manager>();
         particles.particle_Swim = Obj("SwimMarker", prefabs.transform);
         particles.particle_Swim_Pos = Obj("SwimMarkerPos", at: new Vector3(0, 0.5f, 0.1f));
     }
@@ -145,9 +143,9 @@ public static class Scenes
         foreach (var (card, animalName) in new[] { ("seahorse", "SeahorseAnimal"), ("watergirl", "WatergirlAnimal"), ("new_dolphin", "DolphinAnimal"), ("crocodile", "CrocoDileAnimal"), ("pirate_dolphin", "PirateDolphinAnimal") })
         {
             var target = Obj(card);
-            Add<ImageTargetBehaviour>(target).TrackableName = card;
+            target.AddComponent<ImageTargetBehaviour>().TrackableName = card;
             var holder = Obj(card + "Interaction", target.transform);
-            var interaction = Add<Interaction>(holder);
+            var interaction = holder.AddComponent<Interaction>();
             var animal = interaction.animalObject = Obj(animalName, holder.transform);
             Animator(animal, (card, 2), (card + "Back", 1), (card + "BackNew", 1));
             var body = Obj("Body", animal.transform);
@@ -169,7 +167,7 @@ public static class Scenes
             interaction.quadRefernce = Obj(card + "Quad", target.transform, false);
             interaction.message = Obj(card + "Message", holder.transform, false);
             interaction.homePos = Obj("Home", holder.transform, at: new Vector3(0, 0, -1)).transform;
-            interaction.audioSource = Add<AudioSource>(holder);
+            interaction.audioSource = holder.AddComponent<AudioSource>();
             (interaction.moveSpeed, interaction.rotateSpeed, interaction.minDistance) = (2, 2, 0.1f);
         }
         UI(Music());
@@ -185,28 +183,28 @@ public static class Scenes
         foreach (var at in new[] { new Vector3(-2, 0, 18), new Vector3(2, 0, 18), new Vector3(2, 0, 22), new Vector3(-2, 0, 22) })
             Obj("WayPoint", path.transform, at: at);
         var walker = Obj("Leopard", at: new Vector3(-3, 0, 17));
-        Add<MeshRenderer>(walker);
-        Add<Animation>(walker).AddClip(new AnimationClip(), "Walk Cycle");
-        Add<WayPoints>(walker).wayPointList = new Transform[path.transform.childCount];
-        Add<Animation>(Obj("Small Leopard", at: new Vector3(0, 0, 25))).AddClip(new AnimationClip(), "Headmovementsmall");
+        walker.AddComponent<MeshRenderer>();
+        walker.AddComponent<Animation>().AddClip(new AnimationClip(), "Walk Cycle");
+        walker.AddComponent<WayPoints>().wayPointList = new Transform[path.transform.childCount];
+        Obj("Small Leopard", at: new Vector3(0, 0, 25)).AddComponent<Animation>().AddClip(new AnimationClip(), "Headmovementsmall");
 
         var player = Obj("Player", tag: "Player", at: new Vector3(-20, 1, 0));
-        Add<CharacterController>(player);
-        Add<Player>(player);
+        player.AddComponent<CharacterController>();
+        player.AddComponent<Player>();
 
         var prefabs = Obj("Prefabs", active: false);
         var nav = Obj("NavMesh");
-        Add<Animation>(nav);
-        var navmesh = Add<navmesh>(nav);
+        nav.AddComponent<Animation>();
+        var navmesh = nav.AddComponent<navmesh>();
         navmesh.target = Obj("Target", at: new Vector3(20, 0, 5));
         var tiger = Obj("Tiger", at: new Vector3(20, 0, 0));
-        Add<NavMeshAgent>(tiger);
+        tiger.AddComponent<NavMeshAgent>();
         Obj("Resting", tiger.transform);
         Obj("Moving", tiger.transform, false);
         navmesh.models.Add(tiger);
         navmesh.world.Add(Obj("Tiger", prefabs.transform, tag: "World"));
         Obj("Plane", at: new Vector3(20, 0, 0));
 
-        Add<PinchZoom>(Obj("PinchZoom", at: new Vector3(0, 0, -20)));
+        Obj("PinchZoom", at: new Vector3(0, 0, -20)).AddComponent<PinchZoom>();
     }
 }

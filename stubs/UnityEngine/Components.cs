@@ -30,16 +30,15 @@ namespace UnityEngine
         }
     }
 
-    // A collider is an axis-aligned box around its object: center and size are local, scaled by the object.
+    // A collider is an axis-aligned box around its object's position: its size is local, scaled by the object.
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
-        public Vector3 center;
         internal virtual Vector3 Size => Vector3.one;
 
         internal bool Intersect(Ray ray, out float distance)
         {
-            Vector3 s = Vector3.Scale(Size, transform.localScale), c = transform.position + center;
+            Vector3 s = Vector3.Scale(Size, transform.localScale), c = transform.position;
             float near = 0, far = float.PositiveInfinity;
             float[] o = { ray.origin.x, ray.origin.y, ray.origin.z }, d = { ray.direction.x, ray.direction.y, ray.direction.z };
             float[] lo = { c.x - Math.Abs(s.x) / 2, c.y - Math.Abs(s.y) / 2, c.z - Math.Abs(s.z) / 2 };
@@ -72,7 +71,7 @@ namespace UnityEngine
         public void Move(Vector3 motion)
         {
             transform.position += motion;
-            Vector3 c = transform.position + center;
+            Vector3 c = transform.position;
             float bottom = c.y - height / 2;
             isGrounded = Physics.Cast(new Ray(c, new Vector3(0, -1, 0)), out var hit, float.PositiveInfinity, this) && hit.point.y >= bottom - 0.01f;
             if (isGrounded) transform.position += Vector3.up * (hit.point.y - bottom);
@@ -133,7 +132,7 @@ namespace UnityEngine
         AnimatorStateInfo info;
 
         AnimationClip Clip(string state) => runtimeAnimatorController.animationClips.FirstOrDefault(c => c.name == state);
-        public void Play(string stateName, int layer = -1, float normalizedTime = 0)
+        public void Play(string stateName, int layer, float normalizedTime)
         {
             if (Clip(stateName) == null) { Debug.LogWarning($"Animator.GotoState: State could not be found: {stateName}"); return; }
             info = new AnimatorStateInfo { state = stateName, normalizedTime = normalizedTime };

@@ -49,13 +49,9 @@ namespace Vuforia
 
     public class CameraDevice
     {
-        public enum FocusMode { FOCUS_MODE_NORMAL, FOCUS_MODE_CONTINUOUSAUTO }
+        public enum FocusMode { FOCUS_MODE_CONTINUOUSAUTO }
         public static CameraDevice Instance { get; } = new CameraDevice();
-        public FocusMode Mode { get; private set; }
-        public bool SetFocusMode(FocusMode mode)
-        {
-            Mode = mode;
-            return true;
-        }
+        // There is no camera to focus: the mode is accepted.
+        public bool SetFocusMode(FocusMode mode) => true;
     }
 }
