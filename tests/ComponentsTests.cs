@@ -22,7 +22,7 @@ public class ComponentsTests : HostTest
             if (near >= 0 && !visited.Contains(near)) visited.Add(near);
         }
         Assert.True(Obj("Leopard").GetComponent<Animation>().IsPlaying("Walk Cycle"));
-        Assert.Equal(new[] { 0, 1, 2 }, visited);
+        Assert.Equal(new[] { 0, 1, 2, 3 }, visited);
         Assert.True(Obj("Small Leopard").GetComponent<Animation>().IsPlaying("Headmovementsmall"));
         var stopped = At("Leopard");
         Run("wait 1");
@@ -71,6 +71,8 @@ public class ComponentsTests : HostTest
         Assert.False(tiger.transform.GetChild(0).gameObject.activeSelf);
         Run("wait 2");
         Assert.True(Vector3.Distance(tiger.transform.position, new Vector3(20, 0, 5)) < 0.01f);
+        Assert.True(tiger.transform.GetChild(0).gameObject.activeSelf);
+        Assert.False(tiger.transform.GetChild(1).gameObject.activeSelf);
 
         tiger.transform.position = new Vector3(20, 0, 0);
         Run("press NavMesh IsTrackAfterCall", "wait 2");

@@ -68,10 +68,12 @@ public class WalkingTests : HostTest
         Start("Birds");
         Run("found Owl", "wait 12.5");
         var points = Controller.routePoints.Select(p => p.position).ToList();
-        var reached = new List<int>();
-        int last = -1;
+        var watches = new List<List<int>>();
         void Watch(float seconds)
         {
+            var reached = new List<int>();
+            int last = -1;
+            watches.Add(reached);
             for (int i = 0; i < seconds * 30; i++)
             {
                 host.Frame();
@@ -81,14 +83,14 @@ public class WalkingTests : HostTest
             }
         }
         Watch(12);
-        int before = reached.Count;
-        Assert.True(before >= 3);
+        Assert.True(watches[0].Count >= 3);
         while (Model("Owl").GetComponent<NavMeshAgent>().remainingDistance is < 1 or > 5) host.Frame();
         Run("lost Owl", "wait 1", "found Owl");
         Watch(12);
-        Assert.True(reached.Count >= before + 3);
+        Assert.True(watches[1].Count >= 3);
         Assert.True(Plays("Owl", "Run"));
-        Assert.All(reached.Skip(1).Zip(reached), pair => Assert.NotEqual(pair.First, pair.Second));
+        // Only uninterrupted roaming avoids the point last reached: a found may fly back to it.
+        Assert.All(watches, w => Assert.All(w.Skip(1).Zip(w), pair => Assert.NotEqual(pair.First, pair.Second)));
     }
 
     [Fact]

@@ -150,12 +150,12 @@ public class WayPoints : MonoBehaviour {
 
         transform.position = Vector3.MoveTowards(transform.position, targetWayPoint.position, speed * Time.deltaTime);
 
-        // Reaching the target sets targetWayPoint to the entry at the current index and then
-        // advances the index.
+        // Reaching the target advances the index; Update then targets the next point after its
+        // wrap check.
         if (dist <= 0.1f)
         {
-            targetWayPoint = wayPointList[currentWayPoint];
             currentWayPoint++;
+            targetWayPoint = null;
         }
     }
 

@@ -90,6 +90,7 @@ public class navmesh : MonoBehaviour
     public void TargetFound(string modelname)
     {
         Debug.Log(modelname);
+        isTrack = true;
         foreach (GameObject g in models)
         {
             if (g.name.Equals(modelname))
@@ -113,6 +114,7 @@ public class navmesh : MonoBehaviour
     /// </summary>
     public void TargetLost(string modelname)
     {
+        isTrack = false;
         if (GameObject.FindWithTag("World") != null)
         {
             Destroy(GameObject.FindWithTag("World").gameObject);
