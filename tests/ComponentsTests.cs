@@ -63,6 +63,9 @@ public class ComponentsTests : HostTest
     public void NavmeshSendsTheFoundModelToTapsAndHandlesItsButtons()
     {
         Start("Components");
+        Log();
+        Run("tap 1500 500");
+        Assert.DoesNotContain("Exception", Log());
         Run("press NavMesh TargetFound Tiger");
         Assert.Equal("Tiger(Clone)", Obj("Plane").transform.GetChild(0).name);
         Run("tap 2000 500", "wait 0.5");

@@ -605,7 +605,7 @@ public class Controller : MonoBehaviour
                 // The clip length is truncated to int, the same as the playback time. The equality
                 // holds during the final partial second of narration. For a 31.6 s clip it is true
                 // while the time is between 31.0 and 31.6.
-                if ((int)audioSource.transform.GetComponent<AudioSource>().time == audiolength && Bird)
+                if ((int)audioSource.transform.GetComponent<AudioSource>().time == audiolength && Bird && !stop_audio)
                 {
                     stop_audio = true;
                     getRandomPoints();

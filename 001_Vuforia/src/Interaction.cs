@@ -97,6 +97,7 @@ public class Interaction : MonoBehaviour, ITrackableEventHandler
         animationplayed = true;
         isMovingOnTape = false;
         isMovingBack = false;
+        animSwitch = false;
         if (message!=null)
         {
             message.SetActive(false);
@@ -211,6 +212,8 @@ public class Interaction : MonoBehaviour, ITrackableEventHandler
         {
             if(idelCoroutine!=null)
             StopCoroutine(idelCoroutine);
+            Crocodilemsg.SetActive(false);
+            CrocodileDndMsg.SetActive(false);
             animalObject.transform.GetChild(0).GetComponent<Animator>().StopPlayback();
             animalObject.transform.GetChild(0).GetComponent<Animator>().Play("Return",0,0);
             Debug.Log("1");
@@ -246,6 +249,8 @@ public class Interaction : MonoBehaviour, ITrackableEventHandler
             {
                 animalObject.transform.GetChild(0).GetComponent<Animator>().Play("Ice-Cream", 0, 0);
                 Crocodilemsg.SetActive(true);
+                if (idelCoroutine != null)
+                    StopCoroutine(idelCoroutine);
                 idelCoroutine = StartCoroutine(PlayIdle());
                 return;
             }
@@ -303,7 +308,7 @@ public class Interaction : MonoBehaviour, ITrackableEventHandler
 
             // This starts the opening animation once the animal is within five times the arrival
             // distance. animSwitch keeps it from restarting every frame, and it is cleared on
-            // arrival.
+            // arrival or when the marker is lost.
             if (transform.parent.name.Contains("watergirl") && dis < minDistance * 5 && !animSwitch)
             {
                 Debug.Log("switching animation");

@@ -273,6 +273,7 @@ public class UIHandler : MonoBehaviour
 			controller.lastModel.transform.GetChild (0).gameObject.SetActive (true);
 
 			audio.GetComponent<AudioSource>().Play ();
+			controller.agent.enabled = true;
 			controller.agent.SetDestination (new Vector3 (0, 0, 0.1f));
 			controller.agent.Resume();
 			// Replays the "Idel" state 0.2 s later.

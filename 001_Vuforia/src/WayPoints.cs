@@ -33,9 +33,7 @@ public class WayPoints : MonoBehaviour {
         
         if (NewCloseObj == null)
         {
-            // This scan stops one short of the last point, while the scan in Update checks every
-            // point; the last point can only be chosen as nearest from Update.
-            for (int i = 0; i < wayPointList.Length - 1; i++)
+            for (int i = 0; i < wayPointList.Length; i++)
             {
                 // Using <= means a later point at an equal distance wins the tie.
                 if (Vector3.Distance(transform.position, wayPointList[i].transform.position) <= CloseObjDist)

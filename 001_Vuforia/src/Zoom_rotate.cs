@@ -55,6 +55,10 @@ public class Zoom_rotate : MonoBehaviour
 					{
 						transform.localScale = new Vector3(minvalue,minvalue,minvalue);
 					}
+					if(transform.localScale.x>maxvalue)
+					{
+						transform.localScale = new Vector3(maxvalue,maxvalue,maxvalue);
+					}
 					Debug.Log("=====start="+transform.localScale);
 				}
 			}

@@ -61,8 +61,9 @@ public class navmesh : MonoBehaviour
         if (Input.GetMouseButtonDown(0))
         {
             Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-            // Taps on "Player"-tagged colliders are ignored. Ray range is 150000 units.
-            if (Physics.Raycast(ray, out hitdist, 150000) && hitdist.collider.tag != "Player")
+            // Taps before a model is found, and on "Player"-tagged colliders, are ignored. Ray range
+            // is 150000 units.
+            if (agent != null && Physics.Raycast(ray, out hitdist, 150000) && hitdist.collider.tag != "Player")
             {
                 Debug.Log("Click..s");
                 Vector3 target = Vector3.zero;
