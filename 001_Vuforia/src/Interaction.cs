@@ -152,8 +152,8 @@ public class Interaction : MonoBehaviour, ITrackableEventHandler
         animalObject.GetComponent<Animator>().Play(anim, 0, 0);
         try
         {
-            ((Animator)animalObject.GetComponent<Animator>()).enabled = true;
-            ((Animator)animalObject.GetComponent<Animator>()).Play(anim, 0, 0);
+            animalObject.GetComponent<Animator>().enabled = true;
+            animalObject.GetComponent<Animator>().Play(anim, 0, 0);
         }
         catch
         {
@@ -177,7 +177,7 @@ public class Interaction : MonoBehaviour, ITrackableEventHandler
         message.SetActive(true);
         try
         {
-            ((Animator)animalObject.GetComponent<Animator>()).enabled = false;
+            animalObject.GetComponent<Animator>().enabled = false;
         }
         catch
         {
@@ -259,7 +259,7 @@ public class Interaction : MonoBehaviour, ITrackableEventHandler
             // Releases over any UI element, such as the home button, are ignored here so they
             // don't also count as a tap on the scene.
             PointerEventData pointer = new PointerEventData(EventSystem.current);
-            pointer.position = (Vector2)Input.mousePosition;
+            pointer.position = Input.mousePosition;
             List<RaycastResult> raycastResults = new List<RaycastResult>();
             EventSystem.current.RaycastAll(pointer, raycastResults);
             Debug.Log("got UI Objects  1");
@@ -285,7 +285,7 @@ public class Interaction : MonoBehaviour, ITrackableEventHandler
                 isMovingOnTape = false;
                 if (spwanObject == null)
                     spwanObject = new GameObject();
-                tempClickedParticle = (GameObject)Instantiate(spwanObject, hit.transform.position, Quaternion.identity);
+                tempClickedParticle = Instantiate(spwanObject, hit.transform.position, Quaternion.identity);
                 tempClickedParticle.transform.parent = transform;
                 tempClickedParticle.transform.position = hit.point;
                 tempClickedParticle.transform.localScale = Vector3.one;
@@ -303,8 +303,8 @@ public class Interaction : MonoBehaviour, ITrackableEventHandler
             animalObject.transform.rotation = Quaternion.Slerp(animalObject.transform.rotation, _lookRotation, Time.deltaTime * rotateSpeed);
 
             float dis = Vector3.Distance(animalObject.transform.position, targetPoint);
-            float dis1 = moveSpeed * Time.deltaTime;
-            animalObject.transform.position = Vector3.MoveTowards(animalObject.transform.position, targetPoint, dis1);
+            float step = moveSpeed * Time.deltaTime;
+            animalObject.transform.position = Vector3.MoveTowards(animalObject.transform.position, targetPoint, step);
 
             // This starts the opening animation once the animal is within five times the arrival
             // distance. animSwitch keeps it from restarting every frame, and it is cleared on
@@ -370,7 +370,7 @@ public class Interaction : MonoBehaviour, ITrackableEventHandler
             if (rotTimer > 1)
             {
                 Debug.Log(transform.parent.name + "Back Playing");
-                ((Animator)animalObject.GetComponent<Animator>()).enabled = true;
+                animalObject.GetComponent<Animator>().enabled = true;
                 if (transform.parent.name.Contains("seahorse"))
                 {
                     animalObject.GetComponent<Animator>().Play(transform.parent.name + "BackNew", 0, 0);
@@ -391,7 +391,7 @@ public class Interaction : MonoBehaviour, ITrackableEventHandler
                 }
                 rotating = false;
                 rotTimer = 0;
-                Debug.Log("  Enavbleee " + ((Animator)animalObject.GetComponent<Animator>()).enabled + " ");
+                Debug.Log("  Enavbleee " + animalObject.GetComponent<Animator>().enabled + " ");
                 quadRefernce.SetActive(true);
 
             }

@@ -22,7 +22,7 @@ public class Particle_Manager : MonoBehaviour
         // The Controller is found on each call so the effect is parented to whichever model is
         // current at that moment.
         controller = FindObjectOfType<Controller>();
-        GameObject particle = Instantiate(particle_Swim, particle_Swim_Pos.transform.position, Quaternion.identity) as GameObject;
+        GameObject particle = Instantiate(particle_Swim, particle_Swim_Pos.transform.position, Quaternion.identity);
         particle.transform.parent = controller.lastModel.transform;
         particle.transform.name = "move";
         Debug.Log("Down");
