@@ -26,8 +26,8 @@ public class Player : MonoBehaviour
         }
         // Only the x offset to the last hit point is checked; once it is within 2.5 units after a
         // click, movement stops.
-        float y = (hitdist.point.x - transform.position.x);
-        if ((y < 2.5f && y> -2.5f)&&isclick)
+        float offsetX = (hitdist.point.x - transform.position.x);
+        if ((offsetX < 2.5f && offsetX> -2.5f)&&isclick)
         {
             isMovePlayer = false;
             isclick = false;
@@ -48,15 +48,15 @@ public class Player : MonoBehaviour
             
                 if (Physics.Raycast(ray, out hitdist) && hitdist.collider.tag != "Player")
                 {
-                Vector3 temp = Vector3.zero;
-                    temp.x = hitdist.point.x;
+                Vector3 targetPoint = Vector3.zero;
+                    targetPoint.x = hitdist.point.x;
                     // Keeping the character's own height makes the turn a pure yaw, with no tilt.
-                    temp.y = transform.position.y;
-                    temp.z = hitdist.point.z;
+                    targetPoint.y = transform.position.y;
+                    targetPoint.z = hitdist.point.z;
                     destinationPosition = hitdist.point;
                     isclick = true;
                     Debug.Log(hitdist.point);
-                    targetRotation = Quaternion.LookRotation(temp - transform.position);
+                    targetRotation = Quaternion.LookRotation(targetPoint - transform.position);
                 
 
             }

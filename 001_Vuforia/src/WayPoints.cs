@@ -9,7 +9,7 @@ public class WayPoints : MonoBehaviour {
     private GameObject NewCloseObj;
 
     private int wayPointCounter = 0;
-    private int origiPosInde;
+    private int originPosIndex;
     bool isCheckforTurn = false;
     public bool isMove = true;
 
@@ -28,7 +28,6 @@ public class WayPoints : MonoBehaviour {
         isMove = false;
         isCheckforTurn = false;
         NewCloseObj = null;
-        NewCloseObj = null;
         isWaypointGot = false;
         
         if (NewCloseObj == null)
@@ -41,7 +40,7 @@ public class WayPoints : MonoBehaviour {
                     NewCloseObj = wayPointList[i].gameObject;
                     CloseObjDist = Vector3.Distance(transform.position, wayPointList[i].transform.position);
                     currentWayPoint = i;
-                    origiPosInde = i;
+                    originPosIndex = i;
                     targetWayPoint = null;
 
                   
@@ -72,7 +71,7 @@ public class WayPoints : MonoBehaviour {
                         NewCloseObj = wayPointList[i].gameObject;
                         CloseObjDist = Vector3.Distance(transform.position, wayPointList[i].transform.position);
                         currentWayPoint = i;
-                        origiPosInde = i;
+                        originPosIndex = i;
 
 
                     }
@@ -90,7 +89,7 @@ public class WayPoints : MonoBehaviour {
 
             // The lap is done when the index comes back to the starting point after a wrap;
             // movement stops and the other animal plays its head animation.
-            if (origiPosInde == currentWayPoint && isCheckforTurn)
+            if (originPosIndex == currentWayPoint && isCheckforTurn)
             {
                 isMove = false;
                 GameObject.Find("Small Leopard").transform.GetComponent<Animation>().Play("Headmovementsmall");

@@ -66,10 +66,10 @@ public class navmesh : MonoBehaviour
             if (agent != null && Physics.Raycast(ray, out hitdist, 150000) && hitdist.collider.tag != "Player")
             {
                 Debug.Log("Click..s");
-                Vector3 target = Vector3.zero;
-                target.x = hitdist.point.x;
-                target.y = transform.position.y;
-                target.z = hitdist.point.z;
+                Vector3 targetPoint = Vector3.zero;
+                targetPoint.x = hitdist.point.x;
+                targetPoint.y = transform.position.y;
+                targetPoint.z = hitdist.point.z;
                 destinationPosition = hitdist.point;
                 agent.SetDestination(hitdist.point);
                 isclick = true;
